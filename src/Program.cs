@@ -1,0 +1,20 @@
+using SqliteORM;
+using System;
+using System.Windows.Forms;
+
+namespace TimeMeasure
+{
+    static class Program
+    {
+        /// <summary>
+        /// Der Haupteinstiegspunkt für die Anwendung.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new TimeAsure());
+        }
+    }
+}
