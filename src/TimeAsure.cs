@@ -41,6 +41,7 @@ namespace TimeMeasure
             checkBoxStopOnIdle.Checked = Config.StopOnIdle;
             checkBoxParent.Checked = Config.Parent;
             checkBoxTimeTotal.Checked = Config.TimeTotal;
+            checkBoxTimeYear.Checked = Config.TimeYear;
             checkBoxTimeMonth.Checked = Config.TimeMonth;
             checkBoxTimeWeek.Checked = Config.TimeWeek;
             checkBoxTimeDay.Checked = Config.TimeDay;
@@ -159,7 +160,10 @@ namespace TimeMeasure
         void MenuMainScreen_Click(object sender, EventArgs e)
         {
             notifyIcon1.Visible = false;
+            // Mono raises Resize on Show while the window still reads as minimized, which would hide it again
+            this.Resize -= TimeMeasure_Resize;
             this.Show();
+            this.Resize += TimeMeasure_Resize;
             this.WindowState = FormWindowState.Normal;
         }
         void m_Click(object sender, EventArgs e)
@@ -171,7 +175,7 @@ namespace TimeMeasure
                 return;
             }
 
-            var projectMenuItemEnumeration = projectList.Where(x => x.ProjectName.Equals(item.Text));
+            var projectMenuItemEnumeration = projectList.Where(x => item.Text.Equals(x.ProjectName));
             if (projectMenuItemEnumeration.Count() != 1)
             {
                 MessageBox.Show("The selected entry does not exist anymore. Action not executed", "Error");
@@ -605,7 +609,7 @@ namespace TimeMeasure
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TimeAsure));
-            this.dataGridView1 = new System.Windows.Forms.DataGridView();
+            this.dataGridView1 = new BoundDataGridView();
             this.notifyIcon1 = new System.Windows.Forms.NotifyIcon(this.components);
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.checkBoxAutoResume = new System.Windows.Forms.CheckBox();
@@ -1020,7 +1024,7 @@ namespace TimeMeasure
         #endregion
 
         #region Winforms Designer Elements
-        private System.Windows.Forms.DataGridView dataGridView1;
+        private BoundDataGridView dataGridView1;
         private System.Windows.Forms.NotifyIcon notifyIcon1;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.CheckBox checkBoxMinimizeBalloon;

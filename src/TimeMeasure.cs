@@ -358,6 +358,7 @@ namespace TimeMeasure
 			}
 
 			t.Save();
+			TimeSinceCacheStatic.Remove(this.Id);
 		}
 	}
 
