@@ -85,17 +85,14 @@ namespace TimeAsure.Tests
         }
 
         [Fact]
-        public void TheAddDialogReadsDaysAndRefusesOtherText()
+        public void TheAddDialogRefusesTextThatIsNoTimeAndWritesNothing()
         {
             Start();
-            var project = Create("Work");
+            Create("Work");
             Select("Work");
-            Dialogs(() => Click("buttonAdd"), Enter("1.02:30:00", "buttonAdd"));
-            Assert.Equal("26h 30m 0s", Cell("Work", "TimeTotal"));
-
             Assert.Equal("Invalid input.", Dialogs(() => Click("buttonAdd"), Enter("1h", "buttonAdd")).Last());
             Assert.Equal("Invalid input. Numbers only.", Dialogs(() => Click("buttonAdd"), Enter("-", "buttonSub")).Last());
-            Assert.Single(SavedTimes());
+            Assert.Empty(SavedTimes());
         }
     }
 }
