@@ -90,7 +90,7 @@ namespace TimeMeasure
                     "This is one of #3 donation messages and will not appear again.","Donate?",
                     MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    Process.Start("http://www.vendor.example/donate/");
+                    OpenWebAddress("http://www.vendor.example/donate/");
                 }
             }
         }
@@ -155,6 +155,7 @@ namespace TimeMeasure
         }
         void MenuExit_Click(object sender, EventArgs e)
         {
+            notifyIcon1.Visible = false; //Mono fails at exit when it removes a still visible tray icon on finalizing it
             Close();
         }
         void MenuMainScreen_Click(object sender, EventArgs e)
@@ -238,6 +239,27 @@ namespace TimeMeasure
             notifyIcon1.ShowBalloonTip(timeout);
         }
 
+        protected override void SetVisibleCore(bool value)
+        {
+            if (value && WindowState == FormWindowState.Minimized && !IsHandleCreated)
+            { //Minimized startup: the handle alone raises the resize event that fills the tray; Mono would show the window after that event has hidden it
+                CreateHandle();
+                WindowState = FormWindowState.Normal; //not shown yet, so Open Mainscreen shows it normal
+                return;
+            }
+            base.SetVisibleCore(value);
+        }
+
+        protected override CreateParams CreateParams
+        {
+            get
+            { //Mono shows a window that is made minimized as minimized, also when it is shown normal later
+                CreateParams createParams = base.CreateParams;
+                createParams.Style &= ~0x20000000; //WS_MINIMIZE
+                return createParams;
+            }
+        }
+
         private void TimeMeasure_Resize(object sender, EventArgs e)
         {
             if (WindowState == FormWindowState.Minimized)
@@ -289,14 +311,26 @@ namespace TimeMeasure
         }
         #endregion
         #region ButtonEvents
+        private void OpenWebAddress(string address)
+        {
+            try
+            {
+                Process.Start(address);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            { //Mono's shell execute of a web address finds xdg-open but does not run it
+                Process.Start("xdg-open", address);
+            }
+        }
+
         private void pictureBoxVendor_Click(object sender, EventArgs e)
         {
-            Process.Start("http://www.vendor.example");
+            OpenWebAddress("http://www.vendor.example");
         }
 
         private void labelDonate_Click(object sender, EventArgs e)
         {
-            Process.Start("http://www.vendor.example/donate/");
+            OpenWebAddress("http://www.vendor.example/donate/");
         }
 
         private void buttonHelp_Click(object sender, EventArgs e)

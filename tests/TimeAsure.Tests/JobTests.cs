@@ -179,22 +179,34 @@ namespace TimeAsure.Tests
             Assert.Null(Project.Read(child.Id));
             Assert.DoesNotContain(SavedTimes(), t => t.ProjectId == child.Id);
             Assert.DoesNotContain(child, Projects);
+            Assert.Equal(new[] { "Parent", "*" }, Shown());
+            Select("Parent");
+            Create("Next");
+            Assert.Equal(new[] { "Parent", "Next", "*" }, Shown());
         }
 
         [Fact]
-        public void DeleteKeyStopsAndRemovesTheProject()
+        public void DeleteKeyStopsAndRemovesTheProjectAndTheGridGoesOn()
         {
+            foreach (var name in new[] { "Kept", "Next", "Gone" }) new Project { ProjectName = name }.Save();
             Start();
-            var project = Create("Gone");
+            var project = Projects.Single(p => p.ProjectName == "Gone");
             project.Active = true;
+            Select("Gone");
             Grid.ClearSelection();
             Row("Gone").Selected = true;
 
-            Grid.GetType().GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(Grid, new object[] { new KeyEventArgs(Keys.Delete) });
+            Press(Keys.Delete);
             Assert.Null(Project.Read(project.Id));
             Assert.False(SavedTimes().Single().Active);
             Assert.DoesNotContain(project, Projects);
+            Assert.Equal(new[] { "Kept", "Next", "*" }, Shown());
+            Row("Next").Selected = true;
+            Press(Keys.Delete);
+            Assert.Equal(new[] { "Kept", "*" }, Shown());
+            Press(Keys.Right);
+            Select("Kept");
+            Assert.Equal(new[] { "Kept", "*" }, Shown());
         }
 
         [Fact]
@@ -253,7 +265,11 @@ namespace TimeAsure.Tests
             Restart();
             Assert.Equal(flipped, options.Select(o => Get<CheckBox>("checkBox" + o).Checked));
             Assert.False(Form.Visible);
+            Assert.False(OnScreen());
             Assert.True(Get<NotifyIcon>("notifyIcon1").Visible);
+            Get<NotifyIcon>("notifyIcon1").ContextMenu.MenuItems[0].PerformClick();
+            Assert.True(OnScreen());
+            Assert.True(Form.Visible);
             Assert.Equal(new System.Drawing.Size(900, 500), Form.Size);
         }
 
@@ -291,6 +307,39 @@ namespace TimeAsure.Tests
             Assert.False(SavedTimes().Single().Active);
             Assert.Equal(850, ConfigValue("WindowSizeX"));
             Assert.Equal(460, ConfigValue("WindowSizeY"));
+        }
+
+        [Fact]
+        public void ExitInTheTrayMenuStopsActiveProjectsAndTakesTheIconAway()
+        {
+            Start();
+            var project = Create("Work");
+            project.Active = true;
+            Form.WindowState = FormWindowState.Minimized;
+            Until(() => !Form.Visible);
+            var tray = Get<NotifyIcon>("notifyIcon1");
+
+            tray.ContextMenu.MenuItems.Cast<MenuItem>().Last().PerformClick();
+            Assert.True(Form.IsDisposed);
+            Assert.False(tray.Visible);
+            Assert.False(SavedTimes().Single().Active);
+        }
+
+        [Fact]
+        public void VendorPictureOpensItsWebAddressInTheBrowser()
+        {
+            var opened = Path.GetFullPath("opened");
+            File.WriteAllText("browser", "echo \"$1\" > " + opened + "\n");
+            Environment.SetEnvironmentVariable("BROWSER", "sh " + Path.GetFullPath("browser"));
+            Start();
+
+            Call("pictureBoxVendor_Click");
+            for (int wait = 0; wait < 100 && !(File.Exists(opened) && new FileInfo(opened).Length > 0); wait++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.Equal("http://www.vendor.example\n", File.ReadAllText(opened));
+            Assert.True(Form.Visible);
         }
     }
 }

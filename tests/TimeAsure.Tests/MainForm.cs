@@ -61,6 +61,7 @@ namespace TimeAsure.Tests
         {
             Form = new TimeMeasure.TimeAsure();
             Form.Show();
+            Form.Activate(); // as Application.Run shows its main form
             Application.DoEvents();
         }
 
@@ -82,6 +83,21 @@ namespace TimeAsure.Tests
                 System.Threading.Thread.Sleep(20);
                 Application.DoEvents();
             }
+        }
+
+        /// <summary>
+        /// Whether the X server shows the main window (its frame, named TimeAsure), once the window manager has had a second.
+        /// </summary>
+        protected bool OnScreen()
+        {
+            for (int wait = 0; wait < 50; wait++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Application.DoEvents();
+            }
+            var info = new System.Diagnostics.ProcessStartInfo("xwininfo", "-name TimeAsure") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (var xwininfo = System.Diagnostics.Process.Start(info))
+                return xwininfo.StandardOutput.ReadToEnd().Contains("Map State: IsViewable");
         }
 
         protected T Get<T>(string field)
@@ -130,6 +146,20 @@ namespace TimeAsure.Tests
         protected DataGridViewRow Row(string project)
         {
             return Grid.Rows.Cast<DataGridViewRow>().Single(r => r.DataBoundItem is Project && ((Project)r.DataBoundItem).ProjectName == project);
+        }
+
+        /// <summary>
+        /// The grid's rows as the user sees them: the project names, and "*" for the new row.
+        /// </summary>
+        protected string[] Shown()
+        {
+            Grid.Refresh();
+            return Grid.Rows.Cast<DataGridViewRow>().Select(r => r.IsNewRow ? "*" : (string)r.Cells["ProjectName"].FormattedValue).ToArray();
+        }
+
+        protected void Press(Keys key)
+        {
+            typeof(DataGridView).GetMethod("OnKeyDown", Any).Invoke(Grid, new object[] { new KeyEventArgs(key) });
         }
 
         protected void Select(string project)
