@@ -334,10 +334,7 @@ namespace TimeAsure.Tests
             Start();
 
             Call("pictureBoxVendor_Click");
-            for (int wait = 0; wait < 100 && !(File.Exists(opened) && new FileInfo(opened).Length > 0); wait++)
-            {
-                System.Threading.Thread.Sleep(100);
-            }
+            Until(() => File.Exists(opened) && new FileInfo(opened).Length > 0);
             Assert.Equal("http://www.vendor.example\n", File.ReadAllText(opened));
             Assert.True(Form.Visible);
         }
