@@ -212,6 +212,7 @@ namespace TimeMeasure
                 return;
             }
             project.Active = false;
+            project.RemoveTimes(); //timestamps are not linked by foreign key constraint. So we need to delete manually
             projectAdapter.Delete (project);  // Ignoring row cancelling the binding list updates
         }
 
@@ -411,13 +412,13 @@ namespace TimeMeasure
             {
                 ProjectToLink.Parent = null;
                 ProjectToLink = null;
-                buttonLink.Text = "Unlink";
+                buttonLink.Text = project.Parent != null ? "Unlink" : "Link";
                 MessageBox.Show("Link NOT created. Exceeding depth. Tried to loop projects?");
                 return;
             }
 
             ProjectToLink = null;
-            buttonLink.Text = "Unlink";
+            buttonLink.Text = project.Parent != null ? "Unlink" : "Link"; //the selected row is the new parent
             MessageBox.Show("Link created.");
         }
         #endregion
@@ -573,6 +574,14 @@ namespace TimeMeasure
                         , 5);
                 }
                 return true;
+            }
+            if (isAutoStopped && !checkBoxAutoResume.Checked)
+            { //back without resuming, so that the next idle time stops projects again
+                isAutoStopped = false;
+                foreach (Project item in projectList.Where(x => x.IsAutoStopped))
+                {
+                    item.IsAutoStopped = false;
+                }
             }
             return false;
         }

@@ -216,6 +216,7 @@ namespace TimeMeasure
 			{
 				adapter.Delete(item);
 			}
+			TimeSinceCacheStatic.Remove(this.Id);
 		}
 
 		public Times CurrentActivity;
@@ -233,14 +234,16 @@ namespace TimeMeasure
 
 		private Dictionary<TimeSpan, double> TimeSinceCache = new Dictionary<TimeSpan, double>();
 		/// <summary>
-		/// Summed seconds keyed first by project Id, then by the window passed to TimeSince. Being
-		/// static, it is shared by every Project object loaded for the same row.
+		/// Summed seconds keyed first by project Id, then by the window passed to TimeSince, each with
+		/// the time until which it holds. Being static, it is shared by every Project object loaded
+		/// for the same row.
 		/// </summary>
-		private static Dictionary<long, Dictionary<TimeSpan, double>> TimeSinceCacheStatic 
-			= new Dictionary<long, Dictionary<TimeSpan, double>>();
+		private static Dictionary<long, Dictionary<TimeSpan, Tuple<double, DateTime>>> TimeSinceCacheStatic 
+			= new Dictionary<long, Dictionary<TimeSpan, Tuple<double, DateTime>>>();
 
 		/// <summary>
-		/// While the project is not running, the sum is read from or stored into the static cache.
+		/// While the project is not running, the sum is read from the static cache until it no longer
+		/// holds, or summed and stored into it.
 		/// While it is running, the sum is always re-queried and this project's cached entries are
 		/// cleared. Child totals are then added, each child applying the same rule.
 		/// </summary>
@@ -266,20 +269,24 @@ namespace TimeMeasure
 
 			if (!Active)
 			{
-				if (TimeSinceCacheStatic.ContainsKey(Id) && (TimeSinceCacheStatic[Id].ContainsKey(duration)))
+				if (TimeSinceCacheStatic.ContainsKey(Id) && (TimeSinceCacheStatic[Id].ContainsKey(duration))
+					&& TimeSinceCacheStatic[Id][duration].Item2 > DateTime.Now)
 				{
-					sum = TimeSinceCacheStatic[Id][duration];
+					sum = TimeSinceCacheStatic[Id][duration].Item1;
 				}
 				else
 				{
-					sum = adapterTimes.Select().Where(t => t.ProjectId == this.Id && t.Start >= since).Sum(t => t.Time.TotalSeconds);
+					var times = adapterTimes.Select().Where(t => t.ProjectId == this.Id && t.Start >= since).ToList();
+					sum = times.Sum(t => t.Time.TotalSeconds);
 
 					if (!TimeSinceCacheStatic.ContainsKey(this.Id))
 					{
-						TimeSinceCacheStatic[this.Id] = new Dictionary<TimeSpan, double>();
+						TimeSinceCacheStatic[this.Id] = new Dictionary<TimeSpan, Tuple<double, DateTime>>();
 					}
 
-					TimeSinceCacheStatic[this.Id][duration] = sum;
+					// The sum holds until the earliest Start it counts falls out of the window.
+					DateTime holds = (duration == TimeSpan.MaxValue || times.Count == 0) ? DateTime.MaxValue : times.Min(t => t.Start).Add(duration);
+					TimeSinceCacheStatic[this.Id][duration] = Tuple.Create(sum, holds);
 				}
 			}
 			else

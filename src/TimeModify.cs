@@ -20,11 +20,12 @@ namespace TimeMeasure
 
 		public static TimeSpan Show()
 		{
-			var form = new TimeModify();
+			using (var form = new TimeModify())
+			{
+				form.ShowDialog();
 
-			form.ShowDialog();
-
-			return form.value;
+				return form.value;
+			}
 		}
 
 		private void buttonAdd_Click(object sender, EventArgs e)

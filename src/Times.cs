@@ -49,6 +49,7 @@ namespace TimeMeasure
                 {
                     if (value)
                     {
+                        End = DateTime.MinValue;
                         Start = DateTime.Now;
                         Save();
                     }

@@ -90,6 +90,10 @@ namespace TimeAsure.Tests
             worked(parent, 200, 240);
             worked(parent, 400, 300);
             worked(child, 0.1, 1.5);
+            var aging = new Project { ProjectName = "Aging" };
+            aging.Save();
+            var agedOut = DateTime.Now.AddSeconds(4);
+            new Times { ProjectId = aging.Id, Start = agedOut.AddDays(-1), End = agedOut.AddDays(-1).AddMinutes(1) }.Save();
             Start();
             foreach (var column in new[] { "Year", "Month", "Week" }) Check("checkBoxTime" + column, true);
 
@@ -99,6 +103,10 @@ namespace TimeAsure.Tests
             Assert.Equal("3h 1m 30s", Cell("Parent", "TimeWeek"));
             Assert.Equal("1h 1m 30s", Cell("Parent", "TimeDay"));
             Assert.Equal("1m 30s", Cell("Child", "TimeDay"));
+            Assert.Equal("1m 0s", Cell("Aging", "TimeDay"));
+            while (DateTime.Now <= agedOut) System.Threading.Thread.Sleep(100);
+            Assert.Equal("0s", Cell("Aging", "TimeDay"));
+            Assert.Equal("1m 0s", Cell("Aging", "TimeTotal"));
         }
 
         [Fact]
@@ -180,9 +188,10 @@ namespace TimeAsure.Tests
             Assert.DoesNotContain(SavedTimes(), t => t.ProjectId == child.Id);
             Assert.DoesNotContain(child, Projects);
             Assert.Equal(new[] { "Parent", "*" }, Shown());
-            Select("Parent");
             Create("Next");
-            Assert.Equal(new[] { "Parent", "Next", "*" }, Shown());
+            Select("Parent");
+            Create("Last");
+            Assert.Equal(new[] { "Parent", "Next", "Last", "*" }, Shown());
         }
 
         [Fact]
@@ -198,7 +207,7 @@ namespace TimeAsure.Tests
 
             Press(Keys.Delete);
             Assert.Null(Project.Read(project.Id));
-            Assert.False(SavedTimes().Single().Active);
+            Assert.Empty(SavedTimes());
             Assert.DoesNotContain(project, Projects);
             Assert.Equal(new[] { "Kept", "Next", "*" }, Shown());
             Row("Next").Selected = true;
@@ -292,6 +301,14 @@ namespace TimeAsure.Tests
             Assert.True((bool)Call("ActivityAutoResume"));
             Assert.True(project.Active);
             Assert.Equal(2, SavedTimes().Count);
+
+            Check("checkBoxAutoResume", false);
+            Assert.True((bool)Call("ActivityAutoIdle"));
+            Assert.False((bool)Call("ActivityAutoResume"));
+            Assert.False(project.Active);
+            project.Active = true;
+            Assert.True((bool)Call("ActivityAutoIdle"));
+            Assert.False(project.Active);
         }
 
         [Fact]

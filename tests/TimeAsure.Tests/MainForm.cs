@@ -44,7 +44,7 @@ namespace TimeAsure.Tests
         static void ForgetLoadedState()
         {
             ((FieldInfo)Config("instance")).SetValue(null, null);
-            ((IDictionary<long, Dictionary<TimeSpan, double>>)typeof(Project).GetField("TimeSinceCacheStatic", Any).GetValue(null)).Clear();
+            ((System.Collections.IDictionary)typeof(Project).GetField("TimeSinceCacheStatic", Any).GetValue(null)).Clear();
         }
 
         static MemberInfo Config(string name)
