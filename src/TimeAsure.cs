@@ -144,7 +144,7 @@ namespace TimeMeasure
             {
                 item = new MenuItem(project.ProjectName);
                 item.Checked = project.Active;
-                item.Click += new EventHandler(m_Click);
+                item.Click += new EventHandler(MenuProject_Click);
                 menu.MenuItems.Add(item);
             }
             menu.MenuItems.Add("-");
@@ -167,7 +167,7 @@ namespace TimeMeasure
             this.Resize += TimeMeasure_Resize;
             this.WindowState = FormWindowState.Normal;
         }
-        void m_Click(object sender, EventArgs e)
+        void MenuProject_Click(object sender, EventArgs e)
         {
             MenuItem item = sender as MenuItem;
             if (item == null)
@@ -476,7 +476,7 @@ namespace TimeMeasure
             Config.Parent = checkBoxParent.Checked;
             dataGridView1.Columns["Parent"].Visible = checkBoxParent.Checked;
         }
-        private void checkBoxStopOnEnd_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxStopOnExit_CheckedChanged(object sender, EventArgs e)
         {
             Config.StopOnExit = checkBoxStopOnExit.Checked;
         }
@@ -774,7 +774,7 @@ namespace TimeMeasure
             this.checkBoxStopOnExit.TabIndex = 4;
             this.checkBoxStopOnExit.Text = "Stop on exit";
             this.checkBoxStopOnExit.UseVisualStyleBackColor = true;
-            this.checkBoxStopOnExit.CheckedChanged += new System.EventHandler(this.checkBoxStopOnEnd_CheckedChanged);
+            this.checkBoxStopOnExit.CheckedChanged += new System.EventHandler(this.checkBoxStopOnExit_CheckedChanged);
             // 
             // groupBox2
             // 
