@@ -228,8 +228,7 @@ namespace TimeMeasure
 
             if (checkBoxWindowSize.Checked && WindowState != FormWindowState.Minimized)
             {
-                System.Drawing.Size windowsSize = this.Size;
-                Config.WindowSizeX = windowsSize.Width;
+                Config.WindowSizeX = this.Size.Width;
                 Config.WindowSizeY = this.Size.Height;
             }
         }
@@ -267,8 +266,7 @@ namespace TimeMeasure
             {
                 if (this.checkBoxWindowSize.Checked)
                 {
-                    System.Drawing.Rectangle rect = RestoreBounds;
-                    Config.WindowSizeX = rect.Width;
+                    Config.WindowSizeX = this.RestoreBounds.Width;
                     Config.WindowSizeY = this.RestoreBounds.Height;
                 }
                 this.Hide();
@@ -441,8 +439,7 @@ namespace TimeMeasure
             Config.SaveWindowSize = checkBoxWindowSize.Checked;
             if (checkBoxWindowSize.Checked)
             {
-                System.Drawing.Size windowsSize = this.Size;
-                Config.WindowSizeX = windowsSize.Width;
+                Config.WindowSizeX = this.Size.Width;
                 Config.WindowSizeY = this.Size.Height;
             }
         }
