@@ -192,6 +192,12 @@ namespace TimeAsure.Tests
             Select("Parent");
             Create("Last");
             Assert.Equal(new[] { "Parent", "Next", "Last", "*" }, Shown());
+
+            Select("Next");
+            ClickRowHeader("Last");
+            Assert.True(Row("Last").Selected);
+            Dialogs(() => Click("buttonDelete"));
+            Assert.Equal(new[] { "Parent", "Next", "*" }, Shown());
         }
 
         [Fact]

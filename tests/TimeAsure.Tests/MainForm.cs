@@ -162,6 +162,17 @@ namespace TimeAsure.Tests
             typeof(DataGridView).GetMethod("OnKeyDown", Any).Invoke(Grid, new object[] { new KeyEventArgs(key) });
         }
 
+        /// <summary>
+        /// Presses and lets go the mouse on a row's header, through the grid's own mouse handling.
+        /// </summary>
+        protected void ClickRowHeader(string project)
+        {
+            var header = Grid.GetRowDisplayRectangle(Row(project).Index, false);
+            var mouse = new MouseEventArgs(MouseButtons.Left, 1, Grid.RowHeadersWidth / 2, header.Y + header.Height / 2, 0);
+            foreach (var handler in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(handler, Any).Invoke(Grid, new object[] { mouse });
+        }
+
         protected void Select(string project)
         {
             Grid.CurrentCell = Row(project).Cells["ProjectName"];
